@@ -64,17 +64,10 @@ public class TWordPlayer : RootPlayer
     {
         base.Awake();
 
-        // The sequence is sized to pointsCount * 7, one entry per possible slot on the seven radii
-        // of one side; CreatePointObject indexes it by itemCount, so it must hold at least as many
-        // entries as points that land on screen.
-        mRandomArray = script.utils.Utils.GenerateSequence(pointsCount * 7, 4);
-
-        for (int i = 0; i < mRandomArray.Count; i++)
-        {
-            // Each index is drawn once per round; when the list empties, nextWord starts a new
-            // game.
-            randomIndexList.Add(i);
-        }
+        // The sequence is sized to pointsCount * 7 * 2, one entry per possible slot on the seven
+        // radii of both sides; CreatePointObject indexes it by itemCount, so it must hold at least
+        // as many entries as points that land on screen.
+        mRandomArray = script.utils.Utils.GenerateSequence(pointsCount * 7 * 2, 4);
     }
     public override void OnEnable()
     {
@@ -235,7 +228,7 @@ public class TWordPlayer : RootPlayer
                          screenPos.y >= 0 &&
                          screenPos.y <= Screen.height;
         // Off-screen points are skipped without consuming a sequence entry, so sequence index and
-        // list index stay aligned only for created points.
+        // list index stay aligned for created points.
         if (!isInRange)
         {
             return;
@@ -289,6 +282,10 @@ public class TWordPlayer : RootPlayer
         pointObj.transform.localScale = new Vector3(scale, scale, 1);
 
         gameDataList1.Add(pointObj);
+
+        // Each created point's index is drawn once per round; when the list empties, nextWord
+        // starts a new game.
+        randomIndexList.Add(itemCount);
 
         itemCount++;
 
@@ -444,6 +441,7 @@ public class TWordPlayer : RootPlayer
         if (!animatiopnRunning)
         {
             base.playFailedAudio();
+            animatiopnRunning = true;
             StartCoroutine(DelayedCoroutine(1.5f));
         }
 
@@ -468,12 +466,11 @@ public class TWordPlayer : RootPlayer
             playSuccessAudio(true);
         }
 
-        // When every index has been used the board is rebuilt instead of picking.
+        // When every index has been used the board is rebuilt, then an item on it is picked.
         if (randomIndexList.Count == 0)
         {
             newGame();
         }
-        else
         {
             if (currentIndex != -1)
             {
@@ -522,8 +519,7 @@ public class TWordPlayer : RootPlayer
 
             randomIndexList.RemoveAt(randomPosition);
 
-            // Assumes the sequence has no more entries than created objects; an index past
-            // gameDataList1 would throw.
+            // Indices come from created objects only, so each is in gameDataList1.
             Select(gameDataList1[currentIndex]);
 
             updateScore();
@@ -563,16 +559,14 @@ public class TWordPlayer : RootPlayer
         // Reset before CreatePointObject so the new sequence is filled from its first entry.
         itemCount = 0;
 
+        // Nothing on the new board is current yet; nextWord picks and rings one.
+        currentIndex = -1;
+
         // 清空 randomIndexList
         randomIndexList.Clear();
 
         // 获取最新的随机数组
-        mRandomArray = script.utils.Utils.GenerateSequence(pointsCount * 7, 4);
-
-        for (int i = 0; i < mRandomArray.Count; i++)
-        {
-            randomIndexList.Add(i);
-        }
+        mRandomArray = script.utils.Utils.GenerateSequence(pointsCount * 7 * 2, 4);
 
 
         // 销毁所有生成的GameObject

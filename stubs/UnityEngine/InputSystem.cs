@@ -5,9 +5,7 @@ namespace UnityEngine.InputSystem
     {
         bool enabled;
 
-        public InputAction(string name = null) => this.name = name;
-
-        public string name { get; }
+        public InputAction(string name = null) { }
 
         public void Enable() => enabled = true;
 

@@ -147,9 +147,9 @@ namespace UnityEngine
 
     public class WaitForSeconds : YieldInstruction
     {
-        internal float left;
+        internal float seconds, until;
 
-        public WaitForSeconds(float seconds) => left = seconds;
+        public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
     public class AsyncOperation : YieldInstruction
@@ -175,7 +175,7 @@ namespace UnityEngine
             }
             bool ready = waitingFor switch
             {
-                WaitForSeconds wait => (wait.left -= Time.deltaTime) <= 0,
+                WaitForSeconds wait => Time.time >= wait.until,
                 AsyncOperation operation => operation.isDone,
                 _ => true
             };
@@ -188,6 +188,10 @@ namespace UnityEngine
                 if (routine.MoveNext())
                 {
                     waitingFor = routine.Current;
+                    if (waitingFor is WaitForSeconds wait)
+                    {
+                        wait.until = Time.time + wait.seconds;
+                    }
                     return true;
                 }
             }

@@ -46,6 +46,8 @@ namespace UnityEngine
         // Scaled by timeScale.
         public static float deltaTime { get; internal set; }
 
+        public static float time { get; internal set; }
+
         public static float timeScale { get; set; } = 1;
     }
 
@@ -141,8 +143,6 @@ namespace UnityEngine
         }
 
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
-
-        public Vector3 GetPosition(int index) => positions[index];
     }
 
     // Draws nothing: drawing is the renderer's.

@@ -35,11 +35,11 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public static class SceneManager
     {
-        // Carried out at the end of the frame; only Single is carried.
+        // Carried out at the end of the frame.
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) =>
             Engine.pendingScene = sceneBuildIndex < Engine.scenes.Count
                 ? sceneBuildIndex
