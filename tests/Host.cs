@@ -19,6 +19,8 @@ static class Host
     {
         Engine.persistentDataPath = Directory.CreateTempSubdirectory("game-tests").FullName;
         Engine.scenes.Add(SceneZero.Build);
+        // No log server: a LogServer left running here would take the crash files.
+        NetWorkManager.baseUrl = "http://localhost:9";
     }
 
     public static void Reset() => Engine.Reset();
@@ -39,10 +41,10 @@ static class Host
         }
     }
 
-    // Frames in real time until done or about a second has passed, for web requests.
-    public static bool RunUntil(Func<bool> done)
+    // Frames in real time until done or tries run out (10 ms each), for web requests.
+    public static bool RunUntil(Func<bool> done, int tries = 500)
     {
-        for (int i = 0; i < 100 && !done(); i++)
+        for (int i = 0; i < tries && !done(); i++)
         {
             Engine.Frame(0.01f);
             Thread.Sleep(10);
