@@ -78,7 +78,6 @@ namespace UnityEngine
     // Orthographic only.
     public class Camera : Component
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
 
         // The first live camera.
