@@ -15,7 +15,9 @@ using Xunit;
 // The host's part for tests: scene 0 registered as the start does, frames stepped by hand.
 static class Host
 {
-    static Host()
+    // Before any test touches the engine.
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void Setup()
     {
         Engine.persistentDataPath = Directory.CreateTempSubdirectory("game-tests").FullName;
         Engine.scenes.Add(SceneZero.Build);
@@ -23,12 +25,10 @@ static class Host
         NetWorkManager.baseUrl = "http://localhost:9";
     }
 
-    public static void Reset() => Engine.Reset();
-
     // A new scene 0, past its first frame.
     public static void StartScene()
     {
-        Reset();
+        Engine.Reset();
         SceneManager.LoadScene(0, LoadSceneMode.Single);
         Run(0.2f);
     }

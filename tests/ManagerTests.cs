@@ -9,7 +9,7 @@ public class ManagerTests
 {
     static DataManager Data()
     {
-        Host.Reset();
+        Engine.Reset();
         new GameObject("DataManager").AddComponent<DataManager>();
         return DataManager.Instance;
     }
@@ -76,7 +76,7 @@ public class ManagerTests
     [Fact]
     public void PauseStopsTimeAndAudioAndResumeUndoesIt()
     {
-        Host.Reset();
+        Engine.Reset();
         new GameObject("PauseManager").AddComponent<PauseManager>();
         PauseManager.Instance.pause();
         Assert.Equal(0, Time.timeScale);

@@ -68,7 +68,6 @@ public class RoundTests
     [Fact]
     public void ClockRunsFromTheFirstAnswerAndExitGivesARunningRound()
     {
-        Host.Reset();
         System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "gameData.json"), "{\"time\":6}");
         Host.StartScene();
         Assert.True(SceneZero.player.mTopButtons[0].activeSelf);
