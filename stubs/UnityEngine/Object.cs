@@ -54,7 +54,9 @@ namespace UnityEngine
 
         public bool activeSelf { get; private set; } = true;
 
-        public bool activeInHierarchy => activeSelf && (ownTransform.parent == null || ownTransform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => activeSelf && parentActive;
+
+        bool parentActive => ownTransform.parent == null || ownTransform.parent.gameObject.activeInHierarchy;
 
         internal IEnumerable<MonoBehaviour> behaviours => components.OfType<MonoBehaviour>();
 
@@ -78,7 +80,7 @@ namespace UnityEngine
                 return;
             }
             activeSelf = value;
-            if (ownTransform.parent == null || ownTransform.parent.gameObject.activeInHierarchy)
+            if (parentActive)
             {
                 Toggle(value);
             }
