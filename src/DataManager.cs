@@ -90,7 +90,8 @@ public class DataManager : MonoBehaviour
         {
             string json = File.ReadAllText(savePath);
             Debug.Log("==============LoadGame" + savePath);
-            var data = JsonConvert.DeserializeObject<GameData>(json);
+            // An empty file, e.g. after an interrupted write, gives the defaults.
+            var data = JsonConvert.DeserializeObject<GameData>(json) ?? new GameData();
             if (data.playData == null)
             {
                 data.playData = new Dictionary<string, GamePlayData>();

@@ -39,7 +39,7 @@ public static class DeviceFingerprint
     {
         try
         {
-            Process process = new Process
+            using Process process = new Process
             {
                 StartInfo = new ProcessStartInfo
                 {

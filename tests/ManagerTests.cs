@@ -31,6 +31,8 @@ public class ManagerTests
         DataManager data = Data();
         File.Delete(SavePath);
         Assert.Equal(new GameData().ToString(), data.LoadGame().ToString());
+        File.WriteAllText(SavePath, "");
+        Assert.Equal(new GameData().ToString(), data.LoadGame().ToString());
     }
 
     [Fact]
