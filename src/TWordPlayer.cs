@@ -26,7 +26,7 @@ public class TWordPlayer : RootPlayer
     public Color arcPointsColor = Color.blue;
     public float centerSize = 0.3f;
     public float pointSize = 0.2f;
-    readonly List<GameObject> gameDataList1 = new();
+    readonly List<GameObject> gameDataList = new();
 
     public Sprite sprite0;
     public Sprite sprite1;
@@ -49,7 +49,7 @@ public class TWordPlayer : RootPlayer
     List<LinkGameDataItem> mRandomArray;
 
     Vector3 leftStartPos;
-    private bool mDelly;
+    private bool mDelay;
 
     private void OnDrawGizmos()
     {
@@ -87,8 +87,8 @@ public class TWordPlayer : RootPlayer
         // 创建可视化对象
         CreateVisualPoints();
 
-        // Needs at least one point created on screen, or indexing gameDataList1[0] throws.
-        leftStartPos = gameDataList1[0].transform.position;
+        // Needs at least one point created on screen, or indexing gameDataList[0] throws.
+        leftStartPos = gameDataList[0].transform.position;
 
         AudioManager.Instance?.PlayMusic(AudioManager.ANIM_BKG);
 
@@ -165,34 +165,34 @@ public class TWordPlayer : RootPlayer
         Vector2 screenCenter = GetScreenCenter();
 
         float angleStep = (endAngle - startAngle) / (pointsCount - 1);
-        float[] arrRadiusArr;
-        float[] arrScaleArr;
+        float[] radiusArr;
+        float[] scaleArr;
 
         // The two radius tables must stay the same length as the scale tables, since both are
         // indexed by the same ring.
         if (isMobile)
         {
-            arrRadiusArr = new float[] { 6.2f, 5f, 4f, 3.32f, 2.82f, 2.3f, 1.9f };
-            arrScaleArr = new float[] { 0.048f, 0.038f, 0.03f, 0.02f, 0.016f, 0.012f, 0.010f };
+            radiusArr = new float[] { 6.2f, 5f, 4f, 3.32f, 2.82f, 2.3f, 1.9f };
+            scaleArr = new float[] { 0.048f, 0.038f, 0.03f, 0.02f, 0.016f, 0.012f, 0.010f };
         }
         else
         {
-            arrRadiusArr = new float[] { 6.82f, 5.42f, 4.32f, 3.52f, 2.82f, 2.2f, 1.8f };
-            arrScaleArr = new float[] { 0.048f, 0.038f, 0.03f, 0.02f, 0.016f, 0.012f, 0.010f };
+            radiusArr = new float[] { 6.82f, 5.42f, 4.32f, 3.52f, 2.82f, 2.2f, 1.8f };
+            scaleArr = new float[] { 0.048f, 0.038f, 0.03f, 0.02f, 0.016f, 0.012f, 0.010f };
         }
 
         // 圆弧点
-        for (int itemRadius = 0; itemRadius < arrRadiusArr.Length; itemRadius++)
+        for (int itemRadius = 0; itemRadius < radiusArr.Length; itemRadius++)
         {
 
 
             for (int i = 0; i < pointsCount; i++)
             {
                 float angle = startAngle + i * angleStep;
-                Vector2 arcPoint = CalculateArcPoint(screenCenter, angle, arrRadiusArr[itemRadius]);
+                Vector2 arcPoint = CalculateArcPoint(screenCenter, angle, radiusArr[itemRadius]);
 
                 // 创建圆弧点对象
-                CreatePointObject(arcPoint, $"ArcPoint_{i}", arcPointsColor, pointSize, rightCircleGameObject.transform, arrScaleArr[itemRadius]);
+                CreatePointObject(arcPoint, $"ArcPoint_{i}", arcPointsColor, pointSize, rightCircleGameObject.transform, scaleArr[itemRadius]);
 
             }
         }
@@ -200,7 +200,7 @@ public class TWordPlayer : RootPlayer
         angleStep = (endAngle - startAngle) / (pointsCount - 1);
 
         // 圆弧点
-        for (int itemRadius = 0; itemRadius < arrRadiusArr.Length; itemRadius++)
+        for (int itemRadius = 0; itemRadius < radiusArr.Length; itemRadius++)
         {
 
 
@@ -209,10 +209,10 @@ public class TWordPlayer : RootPlayer
                 float angle = startAngle + i * angleStep;
                 // A negative radius mirrors each point through the centre, so angles 45 to 135
                 // above become 225 to 315 below.
-                Vector2 arcPoint = CalculateArcPoint(screenCenter, angle, -arrRadiusArr[itemRadius]);
+                Vector2 arcPoint = CalculateArcPoint(screenCenter, angle, -radiusArr[itemRadius]);
 
                 // 创建圆弧点对象
-                CreatePointObject(arcPoint, $"ArcPoint_{i}", arcPointsColor, pointSize, rightCircleGameObject.transform, arrScaleArr[itemRadius]);
+                CreatePointObject(arcPoint, $"ArcPoint_{i}", arcPointsColor, pointSize, rightCircleGameObject.transform, scaleArr[itemRadius]);
 
             }
         }
@@ -243,7 +243,7 @@ public class TWordPlayer : RootPlayer
 
 
         SpriteRenderer spriteRenderer = pointObj.AddComponent<SpriteRenderer>();
-        // itemCount is the shared cursor into mRandomArray and gameDataList1; every created object
+        // itemCount is the shared cursor into mRandomArray and gameDataList; every created object
         // takes the next entry, so currentIndex later refers to both.
         mRandomArray[itemCount].scale = scale;
 
@@ -281,7 +281,7 @@ public class TWordPlayer : RootPlayer
         // 设置大小（相对于中心点大小）
         pointObj.transform.localScale = new Vector3(scale, scale, 1);
 
-        gameDataList1.Add(pointObj);
+        gameDataList.Add(pointObj);
 
         // Each created point's index is drawn once per round; when the list empties, nextWord
         // starts a new game.
@@ -315,9 +315,9 @@ public class TWordPlayer : RootPlayer
     public override void Update()
     {
         base.Update();
-        // Input is ignored while animatiopnRunning is set; it clears 1.5 seconds after a success
+        // Input is ignored while animationRunning is set; it clears 1.5 seconds after a success
         // or a miss.
-        if (!animatiopnRunning)
+        if (!animationRunning)
         {
             if (inputControl != null)
             {
@@ -433,15 +433,15 @@ public class TWordPlayer : RootPlayer
         }
     }
 
-    bool animatiopnRunning;
+    bool animationRunning;
 
     void playFailedAudio()
     {
         // The guard keeps repeated misses from stacking audio and timers while one is pending.
-        if (!animatiopnRunning)
+        if (!animationRunning)
         {
             base.playFailedAudio();
-            animatiopnRunning = true;
+            animationRunning = true;
             StartCoroutine(DelayedCoroutine(1.5f));
         }
 
@@ -450,14 +450,14 @@ public class TWordPlayer : RootPlayer
     IEnumerator DelayedCoroutine(float delayTime)
     {
         yield return new WaitForSeconds(delayTime);
-        animatiopnRunning = false;
+        animationRunning = false;
     }
 
     void nextWord()
     {
         startCountTimer();
 
-        animatiopnRunning = true;
+        animationRunning = true;
 
         if (currentIndex != -1)
         {
@@ -474,7 +474,7 @@ public class TWordPlayer : RootPlayer
         {
             if (currentIndex != -1)
             {
-                SpriteRenderer spriteRenderer = gameDataList1[currentIndex].GetComponent<SpriteRenderer>();
+                SpriteRenderer spriteRenderer = gameDataList[currentIndex].GetComponent<SpriteRenderer>();
 
                 if (spriteRenderer != null)
                 {
@@ -519,8 +519,8 @@ public class TWordPlayer : RootPlayer
 
             randomIndexList.RemoveAt(randomPosition);
 
-            // Indices come from created objects only, so each is in gameDataList1.
-            Select(gameDataList1[currentIndex]);
+            // Indices come from created objects only, so each is in gameDataList.
+            Select(gameDataList[currentIndex]);
 
             updateScore();
 
@@ -548,7 +548,7 @@ public class TWordPlayer : RootPlayer
 
     void MyDelayedFunction()
     {
-        mDelly = false;
+        mDelay = false;
     }
 
     void newGame()
@@ -570,18 +570,18 @@ public class TWordPlayer : RootPlayer
 
 
         // 销毁所有生成的GameObject
-        foreach (GameObject go in gameDataList1)
+        foreach (GameObject go in gameDataList)
         {
             Destroy(go);
         }
 
-        // 清空 gameDataList1
-        gameDataList1.Clear();
+        // 清空 gameDataList
+        gameDataList.Clear();
 
         // 重新生成
         CreateVisualPoints();
 
-        leftStartPos = gameDataList1[0].transform.position;
+        leftStartPos = gameDataList[0].transform.position;
     }
 
     public GameObject circleGameObject;
