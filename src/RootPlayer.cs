@@ -18,7 +18,7 @@ namespace script.tongshi
         protected bool isMobile = Application.isMobilePlatform;
         protected InputControl inputControl;
         //答对的数量
-        protected int bo;
+        protected int score;
 
         float remainingTime;
         bool timerStarted;
@@ -87,7 +87,7 @@ namespace script.tongshi
             GameData data = DataManager.Instance?.LoadGame() ?? new GameData();
             remainingTime = data.time * 60;
             timerStarted = false;
-            mScoreText.text = bo.ToString();
+            mScoreText.text = score.ToString();
             showTime();
         }
 

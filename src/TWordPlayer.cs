@@ -462,7 +462,7 @@ public class TWordPlayer : RootPlayer
         if (currentIndex != -1)
         {
             // Counts the answer that led here; the first call, with no current item, adds nothing.
-            bo++;
+            score++;
             playSuccessAudio(true);
         }
 
@@ -535,7 +535,7 @@ public class TWordPlayer : RootPlayer
     {
         if (mScoreText != null)
         {
-            mScoreText.text = bo.ToString();
+            mScoreText.text = score.ToString();
         }
     }
 
