@@ -17,8 +17,7 @@ public class FileUploader : MonoBehaviour
     {
         string directoryPath = Path.Combine(Application.persistentDataPath, "crash");
 
-        string baseUrl = NetWorkManager.baseUrl;
-        UploadFilesInDirectory(directoryPath, baseUrl + "/api/card-key/logReport");
+        UploadFilesInDirectory(directoryPath, NetWorkManager.baseUrl + "/api/card-key/logReport");
     }
 
     public void UploadFilesInDirectory(string directoryPath, string uploadUrl)
@@ -41,7 +40,7 @@ public class FileUploader : MonoBehaviour
             // 创建表单对象
             WWWForm form = new WWWForm();
             // 添加文件数据到表单
-            form.AddBinaryData("file", fileData, Path.GetFileName(filePath));
+            form.AddBinaryData("file", fileData, fileName);
 
             // 使用UnityWebRequest的Post方法创建请求
             using (UnityWebRequest www = UnityWebRequest.Post(uploadUrl, form))

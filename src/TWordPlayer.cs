@@ -103,9 +103,8 @@ public class TWordPlayer : RootPlayer
     Vector2 GetScreenCenter()
     {
         Vector3 screenPos = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-        Vector3 worldPos = Camera.main.ScreenToWorldPoint(screenPos);
 
-        return worldPos;
+        return Camera.main.ScreenToWorldPoint(screenPos);
     }
 
     Vector2 CalculateArcPoint(Vector2 center, float angleDeg, float tmpRadius)
@@ -480,8 +479,7 @@ public class TWordPlayer : RootPlayer
                 {
                     // Swaps the answered sprite between the 0 to 3 and 4 to 7 sets with the same
                     // remainder, so its direction stays readable while its look changes.
-                    int randomIndex = mRandomArray[currentIndex].Type; // 获取类型
-                    switch (randomIndex)
+                    switch (mRandomArray[currentIndex].Type) // 获取类型
                     {
                         // 对4取模余0的情况
                         case int n when (n >= 4 && n % 4 == 0):
